@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace ccPlugin_VISI
+namespace Evvetia_Tools
 {
     internal static class Tools
     {

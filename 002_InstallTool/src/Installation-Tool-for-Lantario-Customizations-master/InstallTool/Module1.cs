@@ -14,6 +14,27 @@ namespace InstallTool
 {
 	internal static class Module1
 	{
+		// args[0]: the VISI folder; the customization goes into <VISI folder>\<InstallName>.
+		[STAThread]
+		public static void Main(string[] args)
+		{
+			string FileFolder = null, Name = null, VISIVersion = null, RegAsm = null;
+			if (!Check_DotNetVersion() || !LoadIni(ref FileFolder, ref Name, ref VISIVersion))
+			{
+				return;
+			}
+			string InstallFolder = args[0] + @"\" + Name;
+			if (!CopyFolder(FileFolder, InstallFolder))
+			{
+				return;
+			}
+			FindRegAsm(ref RegAsm);
+			CopyRegAsm(RegAsm, InstallFolder);
+			RunRegAsm(InstallFolder);
+			CreateMenu(InstallFolder);
+			CreateMenuPV(InstallFolder);
+		}
+
 		public static bool Check_DotNetVersion()
 		{
 			using (RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
