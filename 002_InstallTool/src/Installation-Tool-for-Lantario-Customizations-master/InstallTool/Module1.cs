@@ -440,7 +440,7 @@ namespace InstallTool
 
                 if (FilStart > FilEnd)
                 {
-                    Version = Strings.Mid(Folder, FilEnd, checked(FilStart - FilEnd + 1));
+                    Version = Strings.Mid(Folder, checked(FilEnd + 2), checked(FilStart - FilEnd - 3));
                 }
                 else
                 {
