@@ -51,7 +51,7 @@ namespace Evvetia_Tools
         public static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpProcName);
 
         [DllImport("user32.dll", ExactSpelling = true, EntryPoint = "FindWindowW", CharSet = CharSet.Ansi, SetLastError = true)]
-        public static extern IntPtr FindWindow([MarshalAs(UnmanagedType.VBByRefStr)] ref string lpClassName, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpWindowName);
+        public static extern IntPtr FindWindow([MarshalAs(UnmanagedType.LPWStr)] ref string lpClassName, [MarshalAs(UnmanagedType.LPWStr)] ref string lpWindowName);
 
         [DllImport("user32.dll", ExactSpelling = true, EntryPoint = "IsWindowVisible", CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern bool IsWindowVisible(IntPtr hWnd);
@@ -170,6 +170,8 @@ namespace Evvetia_Tools
                     case '<':
                     case '>':
                     case '|':
+                    case '/':
+                    case '\\':
                         c = '_';
                         break;
                 }
