@@ -296,7 +296,7 @@ namespace Evvetia_Tools
                 }
                 else
                 {
-                    result = new ASCIIEncoding().GetString(array);
+                    result = new ASCIIEncoding().GetString(array, 0, checked(array.Length - 1));
                 }
             }
             return result;
