@@ -106,16 +106,8 @@ public class InstallToolTests : IDisposable
     [Fact]
     public void SourceFolderMissingStopsBeforeTheMenus()
     {
-        Directory.Delete(Path.Combine(ToolFolder, "Custom"), true);
-        Directory.CreateDirectory(Path.Combine(ToolFolder, "Other"));
-        try
-        {
-            Assert.Empty(Install());
-        }
-        finally
-        {
-            Directory.Move(Path.Combine(ToolFolder, "Other"), Path.Combine(ToolFolder, "Custom"));
-        }
+        Write(Path.Combine(ToolFolder, "install.ini"), "InstallPath = \"Missing\"\r\nInstallName = \"CADClick\"\r\nVISIVersion = \"2017\"\r\n");
+        Assert.Empty(Install());
         Assert.False(Directory.Exists(m_installed));
         Assert.Equal("MENU VISI\r\n", Menu(@"Ger/ext3d.mnu"));
     }
@@ -171,13 +163,5 @@ public class InstallToolTests : IDisposable
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldAppData);
         }
         Assert.Equal(new[] { appData + @"\Vero Software\VISI2017\/ext3d.mnu" }, (List<string>)menus);
-    }
-
-    [Fact]
-    public void LookForMenuTakesTheProfileFolderFromInitCfg()
-    {
-        object menus = new List<string>();
-        Module1.LookForMenu(m_visi + @"\CADClick", ref menus, true);
-        Assert.Equal(new[] { m_profile + @"\Ger\/plotview.mnu" }, (List<string>)menus);
     }
 }

@@ -24,19 +24,13 @@ namespace Microsoft.VisualBasic
         Cancel = 2,
     }
 
+    // Marks a class that VB exposes to COM under these ids; registering it is Windows' part.
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ComClassAttribute : Attribute
     {
         public ComClassAttribute(string _ClassID, string _InterfaceID, string _EventId)
         {
-            ClassID = _ClassID;
-            InterfaceID = _InterfaceID;
-            EventID = _EventId;
         }
-
-        public string ClassID { get; }
-        public string InterfaceID { get; }
-        public string EventID { get; }
     }
 
     public static class Interaction
