@@ -142,6 +142,12 @@ public class ccPluginTests : IDisposable
     }
 
     [Fact]
+    public void GetHwndFromPIDFindsTheMainWindowOfThisProcess()
+    {
+        Assert.NotEqual(IntPtr.Zero, Tools.GetHwndFromPID(Process.GetCurrentProcess().Id));
+    }
+
+    [Fact]
     public void ValidateNameFileReplacesWhatAFileNameCannotHold()
     {
         string name = "12/10/2026 18:16:51 a\\b*?\"<>|";

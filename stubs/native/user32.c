@@ -1,13 +1,22 @@
-/* Stand-in for Windows' user32 (Windows is a host here): a window system with no windows,
-   only the calls that Tools.cs makes. */
-void *FindWindowW(const void *className, const void *windowName)
+/* Stand-in for Windows' user32 (Windows is a host here): a window system with one window, the main window
+   of the process that asks (top-level, visible, no owner, no caption), and only the calls that Tools.cs makes. */
+#include <unistd.h>
+
+static char mainWindow;
+
+/* A class name that is given matches no window; a window name that is given must be the empty caption. */
+void *FindWindowW(const unsigned short *className, const unsigned short *windowName)
 {
-    return 0;
+    if (className != 0 || (windowName != 0 && windowName[0] != 0))
+    {
+        return 0;
+    }
+    return &mainWindow;
 }
 
 int IsWindowVisible(void *hwnd)
 {
-    return 0;
+    return hwnd == &mainWindow;
 }
 
 void *GetParent(void *hwnd)
@@ -15,11 +24,13 @@ void *GetParent(void *hwnd)
     return 0;
 }
 
+/* No next window, no owner, no child. */
 void *GetWindow(void *hwnd, long cmd)
 {
     return 0;
 }
 
+/* No styles: not a tool window. */
 void *GetWindowLongW(void *hwnd, long index)
 {
     return 0;
@@ -27,15 +38,16 @@ void *GetWindowLongW(void *hwnd, long index)
 
 void *GetAncestor(void *hwnd, unsigned int flags)
 {
-    return 0;
+    return hwnd;
 }
 
 unsigned int GetWindowThreadProcessId(void *hwnd, unsigned int *processId)
 {
-    return 0;
+    *processId = (unsigned int)getpid();
+    return (unsigned int)getpid();
 }
 
-/* No window has a caption: the text is empty. */
+/* The window has no caption: the text is empty. */
 int GetWindowTextA(void *hwnd, char *text, int maxCount)
 {
     if (maxCount > 0)

@@ -51,7 +51,7 @@ namespace Evvetia_Tools
         public static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpProcName);
 
         [DllImport("user32.dll", ExactSpelling = true, EntryPoint = "FindWindowW", CharSet = CharSet.Ansi, SetLastError = true)]
-        public static extern IntPtr FindWindow([MarshalAs(UnmanagedType.LPWStr)] ref string lpClassName, [MarshalAs(UnmanagedType.LPWStr)] ref string lpWindowName);
+        public static extern IntPtr FindWindow([MarshalAs(UnmanagedType.LPWStr)] string lpClassName, [MarshalAs(UnmanagedType.LPWStr)] string lpWindowName);
 
         [DllImport("user32.dll", ExactSpelling = true, EntryPoint = "IsWindowVisible", CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern bool IsWindowVisible(IntPtr hWnd);
@@ -357,7 +357,7 @@ namespace Evvetia_Tools
             string className = null;
             string windowName = null;
             IntPtr windowLongPtr;
-            for (windowLongPtr = FindWindow(ref className, ref windowName); windowLongPtr != IntPtr.Zero & result == IntPtr.Zero; windowLongPtr = GetWindow(windowLongPtr, 2L))
+            for (windowLongPtr = FindWindow(className, windowName); windowLongPtr != IntPtr.Zero & result == IntPtr.Zero; windowLongPtr = GetWindow(windowLongPtr, 2L))
             {
                 if (!IsWindowVisible(windowLongPtr) || !(GetParent(windowLongPtr) == IntPtr.Zero))
                 {
