@@ -240,7 +240,7 @@ namespace ccPlugin_VISI
                                         waitSec++;
                                         if (  waitSec >= m_waitAbortSecMax) {
                                             waitSec = 0;
-                                            if ( Microsoft.VisualBasic.Interaction.MsgBox("The calling process does not respond\r\n\r\nTempDir:\r\n'" + m_visiTempDir + "'", Microsoft.VisualBasic.MsgBoxStyle.OkCancel | Microsoft.VisualBasic.MsgBoxStyle.YesNo | Microsoft.VisualBasic.MsgBoxStyle.Information) == Microsoft.VisualBasic.MsgBoxResult.Cancel ) {
+                                            if ( Microsoft.VisualBasic.Interaction.MsgBox("The calling process does not respond\r\n\r\nTempDir:\r\n'" + m_visiTempDir + "'", Microsoft.VisualBasic.MsgBoxStyle.OkCancel | Microsoft.VisualBasic.MsgBoxStyle.Information) == Microsoft.VisualBasic.MsgBoxResult.Cancel ) {
                                                 exit_mode = 3;
                                             }
                                         }

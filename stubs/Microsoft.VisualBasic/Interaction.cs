@@ -12,7 +12,6 @@ namespace Microsoft.VisualBasic
     {
         OkOnly = 0,
         OkCancel = 1,
-        YesNo = 4,
         Critical = 16,
         Exclamation = 48,
         Information = 64,
