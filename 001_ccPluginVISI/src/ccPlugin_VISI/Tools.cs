@@ -199,7 +199,7 @@ namespace Evvetia_Tools
                 string text;
                 try
                 {
-                    text = Path.GetDirectoryName(fileName);
+                    text = Path.GetDirectoryName(Path.GetFullPath(fileName));
                 }
                 catch (Exception ex)
                 {
@@ -224,9 +224,15 @@ namespace Evvetia_Tools
                         bytes = GetByteOrderMarkLE();
                         bytesAsUnicode = GetBytesAsUnicodeLE(content);
                     }
-                    fileStream.Write(bytes, 0, bytes.Length);
-                    fileStream.Write(bytesAsUnicode, 0, bytesAsUnicode.Length);
-                    fileStream.Close();
+                    try
+                    {
+                        fileStream.Write(bytes, 0, bytes.Length);
+                        fileStream.Write(bytesAsUnicode, 0, bytesAsUnicode.Length);
+                    }
+                    finally
+                    {
+                        fileStream.Close();
+                    }
                     File.Copy(text2, fileName, overwrite: true);
                     File.Delete(text2);
                     num = 1;
@@ -331,7 +337,8 @@ namespace Evvetia_Tools
             char c = '\0';
             string text = "";
             bool flag = false;
-            int num = 0;
+            bool negative = length > 0 && str.ElementAt(0) == '-';
+            int num = negative ? 1 : 0;
             while (num < length & !flag)
             {
                 c = str.ElementAt(num);
@@ -346,7 +353,7 @@ namespace Evvetia_Tools
             }
             if (text.CompareTo("") != 0)
             {
-                result = decimal.ToInt32(Conversions.ToDecimal(text));
+                result = decimal.ToInt32(Conversions.ToDecimal((negative ? "-" : "") + text));
             }
             return result;
         }
