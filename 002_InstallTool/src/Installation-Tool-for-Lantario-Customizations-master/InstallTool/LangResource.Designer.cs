@@ -15,5 +15,10 @@ namespace InstallTool.My.Resources
         {
             get { return resourceMan.GetString("IniNotFound"); }
         }
+
+        internal static string VISIFolderMissing
+        {
+            get { return resourceMan.GetString("VISIFolderMissing"); }
+        }
     }
 }

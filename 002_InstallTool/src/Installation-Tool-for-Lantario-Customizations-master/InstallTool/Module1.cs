@@ -19,6 +19,11 @@ namespace InstallTool
 		public static void Main(string[] args)
 		{
 			string FileFolder = null, Name = null, VISIVersion = null, RegAsm = null;
+			if (args.Length == 0)
+			{
+				MessageBox.Show(My.Resources.LangResource.VISIFolderMissing);
+				return;
+			}
 			if (!Check_DotNetVersion() || !LoadIni(ref FileFolder, ref Name, ref VISIVersion))
 			{
 				return;
@@ -28,8 +33,12 @@ namespace InstallTool
 			{
 				return;
 			}
+			// Without a .NET Framework folder FindRegAsm finds none, and Reg.bat runs without a regasm beside it.
 			FindRegAsm(ref RegAsm);
-			CopyRegAsm(RegAsm, InstallFolder);
+			if (RegAsm != null && !CopyRegAsm(RegAsm, InstallFolder))
+			{
+				return;
+			}
 			RunRegAsm(InstallFolder);
 			CreateMenu(InstallFolder);
 			CreateMenuPV(InstallFolder);
