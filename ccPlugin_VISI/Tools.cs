@@ -361,27 +361,22 @@ namespace Evvetia_Tools
         public static IntPtr GetHwndFromPID(long PID)
         {
             IntPtr result = IntPtr.Zero;
-            string className = null;
-            string windowName = null;
-            IntPtr windowLongPtr;
-            for (windowLongPtr = FindWindow(className, windowName); windowLongPtr != IntPtr.Zero & result == IntPtr.Zero; windowLongPtr = GetWindow(windowLongPtr, 2L))
+            IntPtr hwnd;
+            for (hwnd = FindWindow(null, null); hwnd != IntPtr.Zero & result == IntPtr.Zero; hwnd = GetWindow(hwnd, GW_HWNDNEXT))
             {
-                if (!IsWindowVisible(windowLongPtr) || !(GetParent(windowLongPtr) == IntPtr.Zero))
+                if (!IsWindowVisible(hwnd) || GetParent(hwnd) != IntPtr.Zero)
                 {
                     continue;
                 }
-                bool flag = GetWindow(windowLongPtr, 4L) == IntPtr.Zero;
-                long num = (long)GetWindowLongPtr(windowLongPtr, -20L);
-                if ((-(((num & 0x80L) == 0L && flag) ? 1 : 0) | (num & 0x40000L) & -((!flag) ? 1 : 0)) != 0L)
+                bool noOwner = GetWindow(hwnd, GW_OWNER) == IntPtr.Zero;
+                long exStyle = (long)GetWindowLongPtr(hwnd, GWL_EXSTYLE);
+                if (((exStyle & WS_EX_TOOLWINDOW) == 0L && noOwner) || ((exStyle & WS_EX_APPWINDOW) != 0L && !noOwner))
                 {
-                    long num2 = PID;
-                    IntPtr hwnd = windowLongPtr;
                     uint processId = unchecked((uint)PID);
                     GetWindowThreadProcessId(hwnd, ref processId);
-                    num2 = processId;
-                    if (num2 == PID && GetAncestor(windowLongPtr, 2u) == windowLongPtr)
+                    if (processId == PID && GetAncestor(hwnd, GA_ROOT) == hwnd)
                     {
-                        result = windowLongPtr;
+                        result = hwnd;
                     }
                 }
             }
