@@ -3,7 +3,6 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -82,17 +81,17 @@ namespace Evvetia_Tools
 
         public static byte[] GetByteOrderMarkLE()
         {
-            return GetByteOrderMark(RuntimeHelpers.GetObjectValue(false));
+            return GetByteOrderMark(false);
         }
 
         public static byte[] GetByteOrderMarkBE()
         {
-            return GetByteOrderMark(RuntimeHelpers.GetObjectValue(true));
+            return GetByteOrderMark(true);
         }
 
-        public static byte[] GetByteOrderMark(object bigEndian)
+        public static byte[] GetByteOrderMark(bool bigEndian)
         {
-            return new UnicodeEncoding(Conversions.ToBoolean(bigEndian), byteOrderMark: true, throwOnInvalidBytes: true).GetPreamble();
+            return new UnicodeEncoding(bigEndian, byteOrderMark: true, throwOnInvalidBytes: true).GetPreamble();
         }
 
         public static byte[] GetBytesAsUnicodeBE(string str)
@@ -137,7 +136,7 @@ namespace Evvetia_Tools
                 WriteFileUnicodeBE(ref str, ref content);
                 text = ReadFile(ref str);
                 File.Delete(str);
-                if (Operators.CompareString(content, text, TextCompare: false) == 0)
+                if (content == text)
                 {
                     result = 1;
                 }
@@ -175,7 +174,7 @@ namespace Evvetia_Tools
                         c = '_';
                         break;
                 }
-                text += Conversions.ToString(c);
+                text += c;
                 num++;
             }
             return text;
@@ -204,7 +203,6 @@ namespace Evvetia_Tools
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     text = "";
                     ProjectData.ClearProjectError();
                 }
@@ -253,7 +251,6 @@ namespace Evvetia_Tools
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 result = 0L;
                 ProjectData.ClearProjectError();
             }
@@ -321,9 +318,8 @@ namespace Evvetia_Tools
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 result = 0L;
-                Interaction.MsgBox(ex2.Message);
+                Interaction.MsgBox(ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -344,7 +340,7 @@ namespace Evvetia_Tools
                 c = str.ElementAt(num);
                 if (c >= '0' & c <= '9')
                 {
-                    text += Conversions.ToString(c);
+                    text += c;
                     num++;
                     continue;
                 }
