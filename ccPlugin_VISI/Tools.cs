@@ -152,14 +152,14 @@ namespace Evvetia_Tools
         public static string ValidateName_File(ref string fileName)
         {
             string text = "";
-            int num = 0;
+            int index = 0;
             int length = fileName.Length;
             char c = '\0';
-            int num2 = length - 1;
-            num = 0;
-            while (num <= num2)
+            int lastIndex = length - 1;
+            index = 0;
+            while (index <= lastIndex)
             {
-                c = fileName.ElementAt(num);
+                c = fileName.ElementAt(index);
                 switch (c)
                 {
                     case ':':
@@ -175,7 +175,7 @@ namespace Evvetia_Tools
                         break;
                 }
                 text += c;
-                num++;
+                index++;
             }
             return text;
         }
@@ -195,21 +195,21 @@ namespace Evvetia_Tools
             int num = 0;
             if (fileName.Length > 0)
             {
-                string text;
+                string directory;
                 try
                 {
-                    text = Path.GetDirectoryName(Path.GetFullPath(fileName));
+                    directory = Path.GetDirectoryName(Path.GetFullPath(fileName));
                 }
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    text = "";
+                    directory = "";
                     ProjectData.ClearProjectError();
                 }
-                if (Directory.Exists(text))
+                if (Directory.Exists(directory))
                 {
-                    string text2 = fileName + ".tmp";
-                    FileStream fileStream = new FileStream(text2, FileMode.Create, FileAccess.Write);
+                    string tempFileName = fileName + ".tmp";
+                    FileStream fileStream = new FileStream(tempFileName, FileMode.Create, FileAccess.Write);
                     byte[] bytes;
                     byte[] bytesAsUnicode;
                     if (bigEndian)
@@ -231,8 +231,8 @@ namespace Evvetia_Tools
                     {
                         fileStream.Close();
                     }
-                    File.Copy(text2, fileName, overwrite: true);
-                    File.Delete(text2);
+                    File.Copy(tempFileName, fileName, overwrite: true);
+                    File.Delete(tempFileName);
                     num = 1;
                 }
             }
@@ -267,33 +267,33 @@ namespace Evvetia_Tools
                 FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 fileStream.Read(array, 0, array.Length);
                 fileStream.Close();
-                bool flag = false;
-                bool flag2 = false;
-                bool flag3 = false;
-                byte b = array.ElementAt(0);
-                if (b == 254)
+                bool littleEndian = false;
+                bool bigEndian = false;
+                bool utf8 = false;
+                byte firstByte = array.ElementAt(0);
+                if (firstByte == 254)
                 {
-                    if (array.Length >= 2 && array.ElementAt(1) == byte.MaxValue)
+                    if (array.Length >= 2 && array.ElementAt(1) == 255)
                     {
-                        flag2 = true;
+                        bigEndian = true;
                     }
                 }
-                else if (b == byte.MaxValue)
+                else if (firstByte == 255)
                 {
                     if (array.Length >= 2 && array.ElementAt(1) == 254)
                     {
-                        flag = true;
+                        littleEndian = true;
                     }
                 }
-                else if (b == 239 && array.Length >= 3 && array.ElementAt(1) == 187 && array.ElementAt(2) == 191)
+                else if (firstByte == 239 && array.Length >= 3 && array.ElementAt(1) == 187 && array.ElementAt(2) == 191)
                 {
-                    flag3 = true;
+                    utf8 = true;
                 }
-                if (flag2 || flag)
+                if (bigEndian || littleEndian)
                 {
-                    result = new UnicodeEncoding(flag2, byteOrderMark: false).GetString(array, 2, checked(array.Length - 2 - 1));
+                    result = new UnicodeEncoding(bigEndian, byteOrderMark: false).GetString(array, 2, checked(array.Length - 2 - 1));
                 }
-                else if (flag3)
+                else if (utf8)
                 {
                     result = new UTF8Encoding(encoderShouldEmitUTF8Identifier: false, throwOnInvalidBytes: true).GetString(array, 3, checked(array.Length - 3 - 1));
                 }
@@ -332,19 +332,19 @@ namespace Evvetia_Tools
             int length = str.Length;
             char c = '\0';
             string text = "";
-            bool flag = false;
+            bool nonDigit = false;
             bool negative = length > 0 && str.ElementAt(0) == '-';
-            int num = negative ? 1 : 0;
-            while (num < length & !flag)
+            int index = negative ? 1 : 0;
+            while (index < length & !nonDigit)
             {
-                c = str.ElementAt(num);
+                c = str.ElementAt(index);
                 if (c >= '0' & c <= '9')
                 {
                     text += c;
-                    num++;
+                    index++;
                     continue;
                 }
-                flag = true;
+                nonDigit = true;
                 break;
             }
             if (text.CompareTo("") != 0)
