@@ -229,30 +229,30 @@ namespace ccPlugin_VISI
                             if ( WriteVisiPluginFile_Init(1) > 0 ) {
 
                                 int waitSec = 0;
-                                int exit_mode = 0;
-                                while ( exit_mode == 0 ) {
+                                ccVisiDefines.InsertProgress exit_mode = ccVisiDefines.InsertProgress.WaitWait;
+                                while ( exit_mode == ccVisiDefines.InsertProgress.WaitWait ) {
                                     if (Directory.Exists(m_visiTempDir) == false ) {
-                                        exit_mode = 2;
+                                        exit_mode = ccVisiDefines.InsertProgress.CancelledByCallingProcess;
                                     } else if ( File.Exists(m_visiTempFile_Insert) == true ) {
-                                        exit_mode = 1;
+                                        exit_mode = ccVisiDefines.InsertProgress.WaitDone;
                                     } else {
                                         Thread.Sleep( (int)(m_waitSec*1000) );
                                         waitSec++;
                                         if (  waitSec >= m_waitAbortSecMax) {
                                             waitSec = 0;
                                             if ( Microsoft.VisualBasic.Interaction.MsgBox("The calling process does not respond\r\n\r\nTempDir:\r\n'" + m_visiTempDir + "'", Microsoft.VisualBasic.MsgBoxStyle.OkCancel | Microsoft.VisualBasic.MsgBoxStyle.Information) == Microsoft.VisualBasic.MsgBoxResult.Cancel ) {
-                                                exit_mode = 3;
+                                                exit_mode = ccVisiDefines.InsertProgress.CancelledByUser;
                                             }
                                         }
                                     }
                                 }
         
-                                if ( exit_mode == 2 ) {
+                                if ( exit_mode == ccVisiDefines.InsertProgress.CancelledByCallingProcess ) {
                                     ret = 1;
-                                } else if ( exit_mode == 3 ) {
+                                } else if ( exit_mode == ccVisiDefines.InsertProgress.CancelledByUser ) {
                                     ret = 1;
                                     WriteVisiPluginFile_Result( -1 );                                   // Tell the caller that we are aborting by user wish
-                                } else {  // exit_mode == 1
+                                } else {  // exit_mode == ccVisiDefines.InsertProgress.WaitDone
 
                                     string dllName = "";
                                     string cadFile = "";
