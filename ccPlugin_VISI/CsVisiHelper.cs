@@ -55,7 +55,7 @@ namespace ccPlugin_VISI
                     if (visiVersion >=2017)
                     {
                         visiVersionAsYearString = visiVersion.ToString();
-                        m_visiTempDir = m_tempPath + ccVisiDefines.TempDirectroy_Prefix + visiVersionAsYearString;
+                        m_visiTempDir = m_tempPath + ccVisiDefines.TempDirectory_Prefix + visiVersionAsYearString;
                         Tools.AddSlash(ref m_visiTempDir);
                         m_visiTempFile_Init = m_visiTempDir + ccVisiDefines.FileName_Visi_Plugin_Init;
                         m_visiTempFile_Insert = m_visiTempDir + ccVisiDefines.FileName_Visi_Plugin_Insert;
@@ -85,7 +85,7 @@ namespace ccPlugin_VISI
                     visiVersionAsYearString = parts.ElementAt(0);
                     visiVersion = Tools.wtoi(visiVersionAsYearString);
                     visiVersionAsYearString = visiVersion.ToString();
-                    m_visiTempDir = m_tempPath + ccVisiDefines.TempDirectroy_Prefix + visiVersionAsYearString;
+                    m_visiTempDir = m_tempPath + ccVisiDefines.TempDirectory_Prefix + visiVersionAsYearString;
                     Tools.AddSlash(ref m_visiTempDir);
                     m_visiTempFile_Init = m_visiTempDir + ccVisiDefines.FileName_Visi_Plugin_Init;
                     m_visiTempFile_Insert = m_visiTempDir + ccVisiDefines.FileName_Visi_Plugin_Insert;

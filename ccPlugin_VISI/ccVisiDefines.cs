@@ -21,7 +21,7 @@ namespace ccPlugin_VISI
         public static readonly string VarName_DllName     = "DLL_NAME";
         public static readonly string VarName_CadFile     = "CAD_FILE";
         public static readonly string VarName_AttFile     = "ATT_FILE";
-        public static readonly string TempDirectroy_Prefix = @"EvveTia\ccPlugin_Visi_"; // e.g    "EvveTia\ccPlugin_Visi_2016" for VISI 2016
+        public static readonly string TempDirectory_Prefix = @"EvveTia\ccPlugin_Visi_"; // e.g    "EvveTia\ccPlugin_Visi_2016" for VISI 2016
         public static readonly string VarName_Result      = "RESULT";
         public static readonly string VarName_ErrorMsgName= "ERROR_MSG"; // used for passing an optional error message back to VISI
         #endregion
