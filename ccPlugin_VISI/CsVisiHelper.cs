@@ -67,9 +67,9 @@ namespace ccPlugin_VISI
                 cmd = "CreateObject('VISICAD.VISIAPPLICATION')";
                 string productVersion = "";
                 string comVersion = "";
-                var m_visiApp = (VisiCad)Microsoft.VisualBasic.Interaction.CreateObject("VISICAD.VISIAPPLICATION", "");
+                var visiApp = (VisiCad)Microsoft.VisualBasic.Interaction.CreateObject("VISICAD.VISIAPPLICATION", "");
                 cmd = "VISICAD::GetVersion (...)";
-                m_visiApp.Version(out productVersion, out comVersion);
+                visiApp.Version(out productVersion, out comVersion);
                 
                 cmd = "SplitVersion ()";
                 var parts = productVersion.Split(' ');
@@ -262,19 +262,12 @@ namespace ccPlugin_VISI
                                     int result1 = 0;
                                     hLib = Tools.LoadLibrary(ref dllName );
                                     if ( hLib != IntPtr.Zero ) {
-                                        IntPtr intptr_func = IntPtr.Zero;
-
-                                        {
-                                            IntPtr lib = hLib;
-                                            {
-                                                string funcName = "ccPluginInsert";
-                                                intptr_func = Tools.GetProcAddress(lib, ref funcName);
-                                            }
-                                        }
+                                        string funcName = "ccPluginInsert";
+                                        IntPtr intptr_func = Tools.GetProcAddress(hLib, ref funcName);
                                         if ( intptr_func != IntPtr.Zero ) {
                                             int cancelFlag = -1;
                                             Tools.Integer_Winapi_Integer integer_winapi = (Tools.Integer_Winapi_Integer)Marshal.GetDelegateForFunctionPointer(intptr_func, typeof(Tools.Integer_Winapi_Integer));
-                                            result1 = Convert.ToInt32(integer_winapi.DynamicInvoke(cancelFlag));
+                                            result1 = integer_winapi(cancelFlag);
                                         } else {
                                             Microsoft.VisualBasic.Interaction.MsgBox("Function in library : \r\n'" + dllName + "'", Microsoft.VisualBasic.MsgBoxStyle.Exclamation);
                                         }

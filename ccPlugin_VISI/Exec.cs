@@ -21,15 +21,12 @@ namespace ccPlugin_VISI
 
         public short vcExtMenuExec(ref int MenuID)
         {
-            short result = 1;
-            result = m_helper.MenuExec(ref MenuID);
-            return result;
+            return m_helper.MenuExec(ref MenuID);
         }
 
         public short vcExtStartUp(ref string Directory, string ExtensionName)
         {
-            short result = m_helper.StartUp(ref Directory, ExtensionName);
-            return result;
+            return m_helper.StartUp(ref Directory, ExtensionName);
         }
 
         public Exec()
