@@ -63,7 +63,6 @@ namespace InstallTool
         public static void RunRegAsm(string InstallPath)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            Process process = new Process();
             start.UseShellExecute = true;
             start.FileName = InstallPath + @"\Reg.bat";
             start.WindowStyle = ProcessWindowStyle.Normal;
@@ -97,9 +96,8 @@ namespace InstallTool
 
 			fileNames = Directory.GetFileSystemEntries(SyDir, "*", SearchOption.AllDirectories);
 
-			foreach (var rawFileName in fileNames)
+			foreach (var fileName in fileNames)
 			{
-				string fileName = rawFileName;
 				FileVersionInfo ff;
 				string FilFind = Path.GetFileName(fileName);
 				if (string.Compare("regasm.exe", FilFind, true) == 0)
@@ -256,7 +254,6 @@ namespace InstallTool
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 				return false;
 			}
@@ -278,7 +275,6 @@ namespace InstallTool
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 				return false;
 			}
@@ -461,36 +457,28 @@ namespace InstallTool
 
             string[] fileNames;
             fileNames = Directory.GetFileSystemEntries(UsePath, "*", SearchOption.AllDirectories);
-            foreach (var rawFileName in fileNames)
+            foreach (var fileName in fileNames)
             {
-                string fileName = rawFileName;
                 string FilFind = Path.GetFileName(fileName);
                 if (plotview == false)
                 {
                     if (string.Compare(@"ext3d.mnu", FilFind, true) == 0 && fileName.Contains(@"\Ger\") && !(fileName.Contains("Rollback")))
                     {
-                        object TheFile;
-                        TheFile = fileName;
-                        NewLateBinding.LateCall(List, null, "Add", new object[] { TheFile }, null, null, null, true);
+                        NewLateBinding.LateCall(List, null, "Add", new object[] { fileName }, null, null, null, true);
                     }
                 }
                 else if (string.Compare("plotview.mnu", FilFind, true) == 0 && fileName.Contains(@"\Ger\") && !(fileName.Contains("Rollback")))
 
                 {
-                    object TheFile;
-                    TheFile = fileName;
-                    NewLateBinding.LateCall(List, null, "Add", new object[] { TheFile }, null, null, null, true);
+                    NewLateBinding.LateCall(List, null, "Add", new object[] { fileName }, null, null, null, true);
                 }
             }
         }
 
         public static void AddMenu(object List, string[] menu)
         {
-            ASCIIEncoding str = new ASCIIEncoding();
-
-            object z = default;
-            var loopTo = Conversions.ToInteger(Operators.SubtractObject(NewLateBinding.LateGet(List, null, "count", new object[] { }, null, null, null), 1));
-            for (z = 0; Conversions.ToBoolean(Operators.ConditionalCompareObjectLessEqual(z, loopTo, false)); z = Operators.AddObject(z, 1))
+            var loopTo = Conversions.ToInteger(NewLateBinding.LateGet(List, null, "count", new object[] { }, null, null, null)) - 1;
+            for (int z = 0; z <= loopTo; z++)
             {
                 StreamWriter sw = new StreamWriter(Conversions.ToString(NewLateBinding.LateIndexGet(List, new object[] { z }, null)), true, Encoding.Default);
 
