@@ -24,11 +24,6 @@ namespace Microsoft.VisualBasic.CompilerServices
 
     public static class Conversions
     {
-        public static bool ToBoolean(object Value)
-        {
-            return Value != null && Convert.ToBoolean(Value, CultureInfo.CurrentCulture);
-        }
-
         public static string ToString(char Value)
         {
             return Value.ToString();
@@ -70,33 +65,6 @@ namespace Microsoft.VisualBasic.CompilerServices
                 ? string.Compare(Left ?? "", Right ?? "", StringComparison.CurrentCultureIgnoreCase)
                 : string.CompareOrdinal(Left ?? "", Right ?? "");
             return Math.Sign(result);
-        }
-
-        public static object AddObject(object Left, object Right)
-        {
-            if (Left is int && Right is int)
-            {
-                return checked((int)Left + (int)Right);
-            }
-            return Conversions.ToDouble(Left) + Conversions.ToDouble(Right);
-        }
-
-        public static object SubtractObject(object Left, object Right)
-        {
-            if (Left is int && Right is int)
-            {
-                return checked((int)Left - (int)Right);
-            }
-            return Conversions.ToDouble(Left) - Conversions.ToDouble(Right);
-        }
-
-        public static object ConditionalCompareObjectLessEqual(object Left, object Right, bool TextCompare)
-        {
-            if (Left is string && Right is string)
-            {
-                return CompareString((string)Left, (string)Right, TextCompare) <= 0;
-            }
-            return Conversions.ToDouble(Left) <= Conversions.ToDouble(Right);
         }
     }
 
