@@ -13,7 +13,7 @@ public class InstallToolTests : IDisposable
 {
     // Named as Check_DotNetVersion names it: Mono caches a key under the name it was opened with.
     private const string DotNetKey = @"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\";
-    private static readonly string ToolFolder = Path.GetDirectoryName(typeof(Module1).Assembly.Location);
+    private static readonly string ToolFolder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
     private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     private readonly string m_visi;
     private readonly string m_profile;
@@ -65,7 +65,7 @@ public class InstallToolTests : IDisposable
     // Once the customization is copied, Main starts its Reg.bat without waiting for it: wait here.
     private List<string> Install()
     {
-        List<string> boxes = Boxes.ShownBy(() => Module1.Main(new[] { m_visi }));
+        List<string> boxes = Boxes.ShownBy(() => Program.Main(new[] { m_visi }));
         for (int wait = 0; wait < 50 && Directory.Exists(m_installed) && !File.Exists(m_registered); wait++)
         {
             Thread.Sleep(100);
@@ -134,7 +134,7 @@ public class InstallToolTests : IDisposable
     public void LoadIniTakesTheValuesBetweenTheQuotes()
     {
         string folder = null, name = null, version = null;
-        Assert.True(Module1.LoadIni(ref folder, ref name, ref version));
+        Assert.True(Program.LoadIni(ref folder, ref name, ref version));
         Assert.Equal(ToolFolder + @"\Custom", folder);
         Assert.Equal("CADClick", name);
         Assert.Equal("2017", version);
@@ -156,7 +156,7 @@ public class InstallToolTests : IDisposable
         object menus = new List<string>();
         try
         {
-            Module1.LookForMenu(m_root + installFolder, ref menus);
+            Program.LookForMenu(m_root + installFolder, ref menus);
         }
         finally
         {

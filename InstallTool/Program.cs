@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace InstallTool
 {
-	internal static class Module1
+	internal static class Program
 	{
 		// args[0]: the VISI folder; the customization goes into <VISI folder>\<InstallName>.
 		[STAThread]
